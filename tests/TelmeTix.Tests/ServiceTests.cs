@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using System.Threading;
 using Xunit;
 
 namespace TelmeTix.Tests
@@ -10,7 +11,11 @@ namespace TelmeTix.Tests
         public void HostServesGetDataAndDataContract()
         {
             string address = "http://localhost:8765/Service1.svc";
-            ServiceHost host = Program.Start(address);
+            ServiceHost host = null;
+            // Mono's ServiceHost.Open leaves a TransactionScope on its thread: open it off the test threads.
+            Thread opener = new Thread(() => host = Program.Start(address));
+            opener.Start();
+            opener.Join();
             try
             {
                 IService1 client = new ChannelFactory<IService1>(new BasicHttpBinding(), address).CreateChannel();
