@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
+using System.Security.Cryptography;
+using System.Text;
 using TelmeTix;
 using System.Data.Entity.Validation;
 
@@ -10,6 +12,12 @@ namespace TelmeTix
 {
     public class Service1 : IService1
     {
+        // Passwords are kept as a PBKDF2 hash salted with the username.
+        static string HashPassword(string username, string password)
+        {
+            return Convert.ToBase64String(new Rfc2898DeriveBytes(password ?? "", Encoding.UTF8.GetBytes("TelmeTix" + username), 100000, HashAlgorithmName.SHA256).GetBytes(32));
+        }
+
         public string GetData(string value)
         {
             return string.Format("You entered: {0}", value);
@@ -36,7 +44,7 @@ namespace TelmeTix
                 User ue = new User();
                 ue.Username = username;
                 ue.Name = username;
-                ue.Password = password;
+                ue.Password = HashPassword(username, password);
                 ue.Email = email;
                 ue.Phone = phone;
                 ue.IsActivated = false;
@@ -65,6 +73,7 @@ namespace TelmeTix
              result.message = "0";
              try
              {
+                 password = HashPassword(username, password);
                  List<User> udList = new List<User>();
                  List<Business> beList = new List<Business>();
 
@@ -115,7 +124,7 @@ namespace TelmeTix
              {
                  Business be = new Business();
                  be.Username = username;
-                 be.Password = password;
+                 be.Password = HashPassword(username, password);
                  be.BusinessName = BusinessName;
                  be.ContactName = contactName;
                  be.Description = description;
@@ -239,6 +248,13 @@ namespace TelmeTix
                      {                        
                          result.status = false;
                          result.message = "You cann't redemed this coupon.Because you already redeemed " + count + " times.";
+                         return result;
+                     }
+
+                     if (!(be.ExpirationDate > DateUsed && be.Status == "1"))
+                     {
+                         result.status = false;
+                         result.message = "You cann't redemed this coupon.Because it is expired or inactive.";
                          return result;
                      }
 

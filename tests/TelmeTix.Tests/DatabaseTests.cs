@@ -44,6 +44,7 @@ namespace TelmeTix.Tests
             Assert.True(service.RegisterUser("ann", "pw", "ann@example.com", "555").status);
             Assert.Equal("2", service.LoginIn("ann", "pw", "1").message);
             Assert.Equal("0", service.LoginIn("ann", "wrong", "1").message);
+            Assert.NotEqual("pw", new EvneToEntities2().Users.First().Password);
         }
 
         [Fact]
@@ -116,6 +117,8 @@ namespace TelmeTix.Tests
             Assert.StartsWith("You cann't redemed this coupon.Because you already", service.UseCoupon(id, "7", "1", "5").message);
             Assert.True(service.UseCoupon(id, "7", "2", "5").status);
             Assert.Equal("You cann't redemed this coupon.Because it exced it limits .", service.UseCoupon(id, "7", "3", "5").message);
+            Assert.False(service.UseCoupon(AddCoupon("old", "2020-01-01", "2", "0", "1"), "7", "1", "5").status);
+            Assert.False(service.UseCoupon(AddCoupon("off", future, "2", "0", "0"), "7", "1", "5").status);
         }
     }
 }
