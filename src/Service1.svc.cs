@@ -172,20 +172,20 @@ namespace TelmeTix
              ReturnResult result = new ReturnResult();
              try
              {
-                 Coupon bee = new Coupon();
-                 bee.Category = categoryId;
-                 bee.BusinessId =Convert.ToInt32(businessId);
-                 bee.Description = description;
-                 bee.SpecialInstructions = specialInstruction;
-                 bee.ExpirationDate = Convert.ToDateTime(expiryDate);
-                 bee.TotalNoOfUses = Convert.ToInt32(totalNoOfUses);
-                 bee.NoOfUsesPerCustomer = Convert.ToInt32(totalNoOfUsesPercustomer);
-                 bee.IsFeatured = (isFeatured == "1") ? true : false;
-                 bee.RedemptionsCount = 0;
+                 Coupon coupon = new Coupon();
+                 coupon.Category = categoryId;
+                 coupon.BusinessId =Convert.ToInt32(businessId);
+                 coupon.Description = description;
+                 coupon.SpecialInstructions = specialInstruction;
+                 coupon.ExpirationDate = Convert.ToDateTime(expiryDate);
+                 coupon.TotalNoOfUses = Convert.ToInt32(totalNoOfUses);
+                 coupon.NoOfUsesPerCustomer = Convert.ToInt32(totalNoOfUsesPercustomer);
+                 coupon.IsFeatured = (isFeatured == "1") ? true : false;
+                 coupon.RedemptionsCount = 0;
 
                  using (EvneToEntities2 _db = new EvneToEntities2())
                  {
-                     _db.Coupons.Add(bee);
+                     _db.Coupons.Add(coupon);
                      _db.SaveChanges();
                  }
              }
@@ -206,16 +206,16 @@ namespace TelmeTix
                  using (EvneToEntities2 _db = new EvneToEntities2())
                  {                    
                      var currentDate = System.DateTime.UtcNow;
-                     var result1 = (from a in _db.Coupons
+                     var coupons = (from a in _db.Coupons
                                     where (a.ExpirationDate > currentDate && a.Status == "1" && a.RedemptionsCount < a.TotalNoOfUses)
                                     select a);
 
                      if (isFeatured == "1")
                      {
-                         result1 = result1.Where(a => a.IsFeatured == true);
+                         coupons = coupons.Where(a => a.IsFeatured == true);
                      }
 
-                     List<Coupon> udList = result1.ToList();
+                     List<Coupon> udList = coupons.ToList();
                      return udList;
                  }
              }
@@ -242,23 +242,23 @@ namespace TelmeTix
                      System.DateTime? DateUsed = System.DateTime.UtcNow;
 
                      int count = _db.UsedCoupons.Where(a => a.UserId == UserId && a.CouponId == couponId).Count();
-                     Coupon be = _db.Coupons.Where(a => a.CouponId == couponId).FirstOrDefault();
+                     Coupon coupon = _db.Coupons.Where(a => a.CouponId == couponId).FirstOrDefault();
 
-                     if (!(count < be.NoOfUsesPerCustomer))
+                     if (!(count < coupon.NoOfUsesPerCustomer))
                      {                        
                          result.status = false;
                          result.message = "You cann't redemed this coupon.Because you already redeemed " + count + " times.";
                          return result;
                      }
 
-                     if (!(be.ExpirationDate > DateUsed && be.Status == "1"))
+                     if (!(coupon.ExpirationDate > DateUsed && coupon.Status == "1"))
                      {
                          result.status = false;
                          result.message = "You cann't redemed this coupon.Because it is expired or inactive.";
                          return result;
                      }
 
-                     if(!(be.RedemptionsCount < be.TotalNoOfUses)){
+                     if(!(coupon.RedemptionsCount < coupon.TotalNoOfUses)){
                          result.status = false;
                          result.message = "You cann't redemed this coupon.Because it exced it limits .";
                          return result;
@@ -270,7 +270,7 @@ namespace TelmeTix
                      us.CouponId = couponId;
                      us.DateUsed = DateUsed;
                      us.Value = value;
-                     be.RedemptionsCount = be.RedemptionsCount + 1;
+                     coupon.RedemptionsCount = coupon.RedemptionsCount + 1;
 
                      _db.UsedCoupons.Add(us);
                      _db.SaveChanges();
