@@ -5,7 +5,6 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.Security.Cryptography;
 using System.Text;
-using TelmeTix;
 using System.Data.Entity.Validation;
 
 namespace TelmeTix
@@ -157,8 +156,7 @@ namespace TelmeTix
              {
                  using (EvneToEntities2 _db = new EvneToEntities2())
                  {
-                     List<Category> udList = _db.Categories.ToList();
-                     return udList;
+                     return _db.Categories.ToList();
                  }
              }
              catch (Exception e)
@@ -180,7 +178,7 @@ namespace TelmeTix
                  coupon.ExpirationDate = Convert.ToDateTime(expiryDate);
                  coupon.TotalNoOfUses = Convert.ToInt32(totalNoOfUses);
                  coupon.NoOfUsesPerCustomer = Convert.ToInt32(totalNoOfUsesPercustomer);
-                 coupon.IsFeatured = (isFeatured == "1") ? true : false;
+                 coupon.IsFeatured = isFeatured == "1";
                  coupon.RedemptionsCount = 0;
 
                  using (EvneToEntities2 _db = new EvneToEntities2())
@@ -205,7 +203,7 @@ namespace TelmeTix
              {
                  using (EvneToEntities2 _db = new EvneToEntities2())
                  {                    
-                     var currentDate = System.DateTime.UtcNow;
+                     var currentDate = DateTime.UtcNow;
                      var coupons = (from a in _db.Coupons
                                     where (a.ExpirationDate > currentDate && a.Status == "1" && a.RedemptionsCount < a.TotalNoOfUses)
                                     select a);
@@ -215,8 +213,7 @@ namespace TelmeTix
                          coupons = coupons.Where(a => a.IsFeatured == true);
                      }
 
-                     List<Coupon> udList = coupons.ToList();
-                     return udList;
+                     return coupons.ToList();
                  }
              }
              catch (Exception e)
@@ -239,7 +236,7 @@ namespace TelmeTix
              {
                  using (EvneToEntities2 _db = new EvneToEntities2())
                  {
-                     System.DateTime? DateUsed = System.DateTime.UtcNow;
+                     DateTime? DateUsed = DateTime.UtcNow;
 
                      int count = _db.UsedCoupons.Where(a => a.UserId == UserId && a.CouponId == couponId).Count();
                      Coupon coupon = _db.Coupons.Where(a => a.CouponId == couponId).FirstOrDefault();
